@@ -1,0 +1,10 @@
+namespace TalroVel.MiForms.BizRules
+{
+	
+	public class EvaluationEnvironment
+	{
+		public EvaluationEnvironment()
+		{
+		}
+	}
+}
