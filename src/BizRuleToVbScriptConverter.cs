@@ -152,9 +152,9 @@ namespace TalroVel.MiForms.BizRules
 		
 		protected void writeActionScript(BusinessRuleSpec aSpec, StringBuilder scriptBuilder)
 		{
-			// Only the first "Page = N" match is used. If the expression has no such match,
-			// nothing at all is emitted.
-			Match m = Regex.Match(aSpec.Expression, @"Page\s*=\s*(\d+)");
+			// Only the first "Page = N" match is used, in any case, so the parser's "PAGE" keyword
+			// matches too. If the expression has no such match, nothing at all is emitted.
+			Match m = Regex.Match(aSpec.Expression, @"Page\s*=\s*(\d+)", RegexOptions.IgnoreCase);
 			
 			if (!m.Success)
 			{
@@ -190,9 +190,8 @@ namespace TalroVel.MiForms.BizRules
 			bool isScanningIdentifier = false;
 			
 			string aSource = aSpec.Expression;
-			// A '$' starts a name, and the first character that is not a letter or digit ends it.
-			// For example, "$a+$b>$a" collects "a,b". '_' ends a name here, although the scanner
-			// accepts '_' in identifiers.
+			// A '$' starts a name, and the first character that is not a letter, digit or '_' ends
+			// it, as in the scanner. For example, "$a+$b>$a" collects "a,b".
 			foreach (char currentChar in aSource)
 			{
 				if (currentChar == '$')
@@ -203,7 +202,7 @@ namespace TalroVel.MiForms.BizRules
 				
 				if (isScanningIdentifier)
 				{
-					if (char.IsLetterOrDigit(currentChar))
+					if (char.IsLetterOrDigit(currentChar) || currentChar == '_')
 					{
 						current = current + currentChar;
 					}

@@ -112,7 +112,7 @@ namespace TalroVel.MiForms.BizRules
 					return Token.newOperator(opString, tokenPosition, true);
 				}
 				
-				case '=' : case '!' : case '&' : case '|' : 
+				case '=' : case '!' : case '&' : case '|' : case '@' : 
 				{
 					char nextChar = nextCharacter();
 					return Token.newOperator("" + nextChar, tokenPosition, true); //Boolean operator
