@@ -95,11 +95,13 @@ namespace TalroVel.MiForms.BizRules
 		}
 
 		/// <summary>
-		/// The tree is whatever remains on top of the stack. Tokens left unconsumed are ignored.
+		/// The tree is whatever remains on top of the stack. A token left unconsumed throws.
 		/// </summary>
 		public AstNode parse()
 		{
 			pushExpression();
+			if (peekToken() != null)
+				throw new Exception("Invalid source.  Unexpected token: " + peekToken().source());
 			return popNode();
 		}
 		
@@ -180,13 +182,22 @@ namespace TalroVel.MiForms.BizRules
 		}
 
 		/// <summary>
-		/// Operators associate to the right. For example, "1-2-3" parses as 1-(2-3), and "1*2+3"
-		/// parses as 1*(2+3).
+		/// Operators associate to the right, and the script applies its own precedence to the flat
+		/// text. For example, "1-2-3" parses as 1-(2-3) and is written "1 - 2 - 3". "^" is written as
+		/// a call, so it takes one primary and its result is the left operand of what follows: "2^3+1"
+		/// parses as (2^3)+1.
 		/// </summary>
 		private AstNode pushMultiplicationOrAdditionExpression()
 		{
 			Token current = peekToken();
-			if (current.isMultiplicationOperator())
+			if (current.source() == "^")
+			{
+				pushMultiplicationExpression();
+				if (peekToken() != null && peekToken().isOperator())
+					return pushMultiplicationOrAdditionOrBooleanExpression();
+				return peekNode();
+			}
+			else if (current.isMultiplicationOperator())
 			{
 				pushMulitplicationOperator();
 				pushExpression();

@@ -110,13 +110,13 @@ namespace TalroVel.MiForms.BizRules
 		public bool isAdditionOperator()
 		{
 			char[] operators = "+-".ToCharArray();
-			return !(m_content.IndexOfAny(operators) == - 1);
+			return m_isOperator && !(m_content.IndexOfAny(operators) == - 1);
 		}
 		
 		public bool isMultiplicationOperator()
 		{
 			char[] operators = "*/%^".ToCharArray();
-			return !(m_content.IndexOfAny(operators) == - 1);
+			return m_isOperator && !(m_content.IndexOfAny(operators) == - 1);
 		}
 		
 		public bool IsAssignmentOperator()

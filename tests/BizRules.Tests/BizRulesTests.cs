@@ -96,6 +96,7 @@ namespace TalroVel.MiForms.BizRules.Tests
 		[InlineData("$x | $y @ $z", "CDbl(Me._x.Value) Or CDbl(Me._y.Value) Xor CDbl(Me._z.Value)")]
 		[InlineData("!($a > 1)", "Not ((CDbl(Me._a.Value) > 1))")]
 		[InlineData("2 ^ 3", "Math.Pow(2,3)")]
+		[InlineData("2 ^ 3 + 1", "Math.Pow(2,3) + 1")]
 		[InlineData("($a + 1) * 2", "(CDbl(Me._a.Value) + 1) * 2")]
 		public void ExpressionBecomesScript(string expression, string script)
 		{
@@ -110,7 +111,7 @@ namespace TalroVel.MiForms.BizRules.Tests
 			Assert.Equal("$a+\"$s\"&!(2^\"t\")", new Parser().parse("$a + \"$s\" & !(2 ^ \"t\")").source());
 			Assert.Equal("$x|$y@$z", new Parser().parse("$x | $y @ $z").source());
 			Assert.True(new Parser().parseMirrored("$a >= 1.5 & PAGE = 2"));
-			Assert.False(new Parser().parseMirrored("$a $b"));
+			Assert.False(new Parser().parseMirrored("$a;$b"));
 		}
 
 		[Fact]
@@ -127,6 +128,7 @@ namespace TalroVel.MiForms.BizRules.Tests
 		public void BadRulesThrow()
 		{
 			Assert.Equal("Invalid token", Assert.Throws<Exception>(() => new Parser().parse("\"Paris")).Message);
+			Assert.Throws<Exception>(() => new Parser().parse("$a \"1-2\" 3"));
 			Assert.Throws<NullReferenceException>(() => Spec("VALIDATION", "").AsVbScript());
 			Assert.Throws<NullReferenceException>(() => Spec("ACTION", "Page = 3 +").AsVbScript());
 			Assert.Throws<NullReferenceException>(() => Spec(null, "$a").AsVbScript());
