@@ -160,11 +160,6 @@ namespace TalroVel.MiForms.BizRules
 			return pushNode(new AstBooleanOperator(nextToken()));
 		}
 		
-		private AstNode pushMulitplicationOperator()
-		{
-			return pushNode(new AstMultiplicationOperator(nextToken()));
-		}
-		
 		private AstNode pushAdditionOperator()
 		{
 			return pushNode(new AstAdditionOperator(nextToken()));
@@ -199,7 +194,7 @@ namespace TalroVel.MiForms.BizRules
 			}
 			else if (current.isMultiplicationOperator())
 			{
-				pushMulitplicationOperator();
+				pushMultiplicationOperator();
 				pushExpression();
 				return reduceToAdditionExpression();
 			}
@@ -264,7 +259,7 @@ namespace TalroVel.MiForms.BizRules
 		/// </summary>
 		private AstNode pushRightParen()
 		{
-			if ((!nextToken().isRightParen()))
+			if (!nextToken().isRightParen())
 				throw new Exception("Whoops");
 			return pushNode(null);
 		}
@@ -276,7 +271,7 @@ namespace TalroVel.MiForms.BizRules
 		
 		private AstNode pushAssignmentExpression()
 		{
-			if ((!nextToken().IsAssignmentOperator()))
+			if (!nextToken().IsAssignmentOperator())
 				throw new Exception("Whoops");
 			
 			pushExpression();
@@ -294,7 +289,7 @@ namespace TalroVel.MiForms.BizRules
 		
 		private AstNode pushLeftParen()
 		{
-			if ((!nextToken().isLeftParen()))
+			if (!nextToken().isLeftParen())
 				throw new Exception("Whoops");
 			return pushNode(null);
 		}
