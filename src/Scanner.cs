@@ -33,7 +33,7 @@ namespace TalroVel.MiForms.BizRules
 		
 		public bool hasToken()
 		{
-			return !(m_currentToken == null);
+			return m_currentToken != null;
 		}
 		
 		/// <summary>
@@ -48,8 +48,8 @@ namespace TalroVel.MiForms.BizRules
 		public char nextCharacter()
 		{
 			char nextChar = peekCharacter();
-			if (nextChar == '\x0000')
-				return '\x0000';
+			if (nextChar == '\0')
+				return '\0';
 			m_index++;
 			return nextChar;
 		}
@@ -77,16 +77,16 @@ namespace TalroVel.MiForms.BizRules
 		/// </summary>
 		private Token fetchNextToken()
 		{
-			bool hasFoundToken = true;
-			char currentChar = '\x0000';
+			bool isSkippingWhiteSpace = true;
+			char currentChar = '\0';
 			int tokenPosition = 0;
-			while (hasFoundToken)
+			while (isSkippingWhiteSpace)
 			{
 				if (hasNextCharacter())
 				{
 					currentChar = peekCharacter();
-					hasFoundToken = char.IsWhiteSpace(currentChar);
-					if (hasFoundToken)
+					isSkippingWhiteSpace = char.IsWhiteSpace(currentChar);
+					if (isSkippingWhiteSpace)
 						nextCharacter();
 					tokenPosition = m_index;
 				}
@@ -186,8 +186,8 @@ namespace TalroVel.MiForms.BizRules
 		private string upThroughNonIdentifierChar()
 		{
 			StringBuilder buffy = new StringBuilder();
-			bool found = true;
-			while (found)
+			bool isReading = true;
+			while (isReading)
 			{
 				if (hasNextCharacter())
 				{
@@ -198,12 +198,12 @@ namespace TalroVel.MiForms.BizRules
 					}
 					else
 					{
-						found = false;
+						isReading = false;
 					}
 				}
 				else
 				{
-					found = false;
+					isReading = false;
 				}
 			}
 			return buffy.ToString();
@@ -212,15 +212,15 @@ namespace TalroVel.MiForms.BizRules
 		private string upThrough(char aChar)
 		{
 			StringBuilder buffy = new StringBuilder();
-			bool found = true;
-			while (found)
+			bool isReading = true;
+			while (isReading)
 			{
 				if (hasNextCharacter())
 				{
 					char next = peekCharacter();
 					if (next == aChar)
 					{
-						found = false;
+						isReading = false;
 						nextCharacter();
 					}
 					else
@@ -239,8 +239,8 @@ namespace TalroVel.MiForms.BizRules
 		private string upThroughNonDigit()
 		{
 			StringBuilder buffy = new StringBuilder();
-			bool found = true;
-			while (found)
+			bool isReading = true;
+			while (isReading)
 			{
 				if (hasNextCharacter())
 				{
@@ -255,12 +255,12 @@ namespace TalroVel.MiForms.BizRules
 					}
 					else
 					{
-						found = false;
+						isReading = false;
 					}
 				}
 				else
 				{
-					found = false;
+					isReading = false;
 				}
 			}
 			return buffy.ToString();
