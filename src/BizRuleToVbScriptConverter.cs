@@ -160,13 +160,13 @@ namespace TalroVel.MiForms.BizRules
 			{
 				return ;
 			}
-			string value_ = m.Groups[1].Value;
+			string pageNumber = m.Groups[1].Value;
 			
 			Parser parser = new Parser();
 			// The parse result is discarded. The call still matters because a malformed expression
 			// throws here, before any script is written.
 			parser.parse(aSpec.Expression, aSpec.Type);
-			scriptBuilder.Append("\t\t_component.GotoPage(_form.LoadedForm," + value_ + ")");
+			scriptBuilder.Append("\t\t_component.GotoPage(_form.LoadedForm," + pageNumber + ")");
 		}
 		
 		/// <summary>
@@ -189,10 +189,9 @@ namespace TalroVel.MiForms.BizRules
 			ArrayList dependents = new ArrayList();
 			bool isScanningIdentifier = false;
 			
-			string aSource = aSpec.Expression;
 			// A '$' starts a name, and the first character that is not a letter, digit or '_' ends
 			// it, as in the scanner. For example, "$a+$b>$a" collects "a,b".
-			foreach (char currentChar in aSource)
+			foreach (char currentChar in aSpec.Expression)
 			{
 				if (currentChar == '$')
 				{
@@ -263,7 +262,7 @@ namespace TalroVel.MiForms.BizRules
 			scriptBuilder.Append(",");
 			// Appending a bool writes "True" or "False", which the script reads as its own boolean
 			// literals.
-			scriptBuilder.Append((!aSpec.IsNonCritical));
+			scriptBuilder.Append(!aSpec.IsNonCritical);
 			scriptBuilder.Append(")");
 			
 		}

@@ -17,7 +17,7 @@ namespace TalroVel.MiForms.BizRules
 		private string m_strExpression = "";
 		private string m_strResultField = "";
 		private string m_strSourceField = "";
-		private ArrayList m_strFeedback = new ArrayList();
+		private ArrayList m_aryFeedback = new ArrayList();
 		private ArrayList m_aryTypeStrings = new ArrayList();
 		
 		public BusinessRuleSpec()
@@ -38,11 +38,11 @@ namespace TalroVel.MiForms.BizRules
 		{
 			get
 			{
-				return m_strFeedback;
+				return m_aryFeedback;
 			}
 			set
 			{
-				m_strFeedback = value;
+				m_aryFeedback = value;
 			}
 		}
 		
