@@ -74,8 +74,7 @@ namespace TalroVel.MiForms.BizRules
 		/// </summary>
 		public static Token newParen(string current, int position)
 		{
-			Token result = new Token(current, position);
-			return result;
+			return new Token(current, position);
 		}
 		
 		public static Token newInteger(string current, int position)
@@ -110,13 +109,13 @@ namespace TalroVel.MiForms.BizRules
 		public bool isAdditionOperator()
 		{
 			char[] operators = "+-".ToCharArray();
-			return m_isOperator && !(m_content.IndexOfAny(operators) == - 1);
+			return m_isOperator && m_content.IndexOfAny(operators) != -1;
 		}
 		
 		public bool isMultiplicationOperator()
 		{
 			char[] operators = "*/%^".ToCharArray();
-			return m_isOperator && !(m_content.IndexOfAny(operators) == - 1);
+			return m_isOperator && m_content.IndexOfAny(operators) != -1;
 		}
 		
 		public bool IsAssignmentOperator()
